@@ -33,5 +33,6 @@ public class SMKey : MonoBehaviour
         SMDebug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition("prm_key NOT encrypted, key kept: [", www.text), "]"));
       }
     }
+    www.Dispose();
   }
 }

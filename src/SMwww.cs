@@ -38,6 +38,7 @@ public class SMwww : MonoBehaviour
         SMDebug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition("result NOT encrypted: [", www.text), "]"));
       }
     }
+    www.Dispose();
     SMDebug.Log("[Result from Server] end -----------------");
     target.SendMessage(methodName, msg);
   }

@@ -93,6 +93,7 @@ public class example_post_js2 : MonoBehaviour
         SMDebug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition("result NOT encrypted: [", www.text), "]"));
       }
     }
+    www.Dispose();
     SMDebug.Log("[Result from Server] end -----------------");
     // Runs on both the error and the success path, so every request ends with one result line.
     result_post(msg);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's WWW and WWWForm (UnityEngine.dll), not Unity itself: a real HTTP
 // request through HttpClient, started at once; `yield return` on it waits in the player loop.
+using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -13,11 +14,13 @@ namespace UnityEngine
     public void AddField(string fieldName, string value) => m_fields.Add(new KeyValuePair<string, string>(fieldName, value));
   }
 
-  public class WWW
+  public class WWW : IDisposable
   {
     private static readonly HttpClient g_client = new HttpClient();
 
     private readonly Task m_request;
+
+    private HttpResponseMessage m_reply;
 
     public WWW(string url) : this(url, g_client.GetAsync(url)) {}
 
@@ -39,13 +42,16 @@ namespace UnityEngine
 
     public bool isDone => m_request.IsCompleted;
 
+    // Releases the reply; text and error stay readable.
+    public void Dispose() => m_reply?.Dispose();
+
     private async Task receive(Task<HttpResponseMessage> response)
     {
       try
       {
-        HttpResponseMessage reply = await response;
-        text = await reply.Content.ReadAsStringAsync();
-        if (!reply.IsSuccessStatusCode) error = (int) reply.StatusCode + " " + reply.ReasonPhrase;
+        m_reply = await response;
+        text = await m_reply.Content.ReadAsStringAsync();
+        if (!m_reply.IsSuccessStatusCode) error = (int) m_reply.StatusCode + " " + m_reply.ReasonPhrase;
       }
       catch (HttpRequestException e)
       {
