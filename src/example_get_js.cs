@@ -28,7 +28,7 @@ public class example_get_js : MonoBehaviour
 
   public virtual void showMsg(string msg)
   {
-    g_stringArray.Add((object) msg);
+    g_stringArray.Add(msg);
   }
 
   public virtual void Start()
@@ -39,7 +39,7 @@ public class example_get_js : MonoBehaviour
     showDebugMsg(RuntimeServices.op_Addition("SMAES private key: ", string.IsNullOrEmpty(SMAES.getKY()) ? SMAES.getKY() : "********"));
     // Added in Start rather than the constructor because components can only be attached once the
     // GameObject exists.
-    m_www = gameObject.AddComponent<SMwww>() as SMwww;
+    m_www = gameObject.AddComponent<SMwww>();
   }
 
   public virtual void Update()
@@ -71,8 +71,8 @@ public class example_get_js : MonoBehaviour
 
   public virtual void OnGUI()
   {
-    GUI.Box(new Rect((float) 25, (float) 25, (float) (Screen.width - 50), (float) (Screen.height - 50)), string.Empty);
-    GUILayout.BeginArea(new Rect((float) 50, (float) 50, (float) (Screen.width - 100), (float) (Screen.height - 100)));
+    GUI.Box(new Rect(25f, 25f, Screen.width - 50, Screen.height - 50), string.Empty);
+    GUILayout.BeginArea(new Rect(50f, 50f, Screen.width - 100, Screen.height - 100));
     GUILayout.BeginVertical(new GUILayoutOption[0]);
     GUILayout.Label("-----------------------------------", new GUILayoutOption[0]);
     GUILayout.Label("Example(example_get_js) : GET js example with SMwww class.", new GUILayoutOption[0]);
@@ -86,7 +86,7 @@ public class example_get_js : MonoBehaviour
     GUILayout.EndVertical();
     GUILayout.Label("(JS)SMAES Log --------------------------------", new GUILayoutOption[0]);
     // The scroll view height is the screen height minus 400 pixels.
-    m_scrollPosition = GUILayout.BeginScrollView(m_scrollPosition, new UnityEngine.GUILayoutOption[] {GUILayout.Height((float) (Screen.height - 400))});
+    m_scrollPosition = GUILayout.BeginScrollView(m_scrollPosition, GUILayout.Height(Screen.height - 400));
     IEnumerator e = UnityRuntimeServices.GetEnumerator(g_stringArray);
     while (e.MoveNext())
     {
@@ -95,7 +95,7 @@ public class example_get_js : MonoBehaviour
       GUILayout.BeginHorizontal(new GUILayoutOption[0]);
       // Labels are 150 pixels narrower than the screen so they fit inside the 100-pixel-inset area
       // and leave room for the scrollbar.
-      GUILayout.Label(s.ToString(), new UnityEngine.GUILayoutOption[] {GUILayout.Width((float) (Screen.width - 150))});
+      GUILayout.Label(s.ToString(), GUILayout.Width(Screen.width - 150));
       GUILayout.EndHorizontal();
     }
     GUILayout.EndScrollView();

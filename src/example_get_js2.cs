@@ -24,7 +24,7 @@ public class example_get_js2 : MonoBehaviour
     m_stringToReturn = "Secure-HTTP-without-HTTPS !";
   }
 
-  public virtual void showMsg(string msg) => g_stringArray.Add((object) msg);
+  public virtual void showMsg(string msg) => g_stringArray.Add(msg);
 
   public virtual void Start()
   {
@@ -89,8 +89,8 @@ public class example_get_js2 : MonoBehaviour
 
   public virtual void OnGUI()
   {
-    GUI.Box(new Rect((float) 25, (float) 25, (float) (Screen.width - 50), (float) (Screen.height - 50)), string.Empty);
-    GUILayout.BeginArea(new Rect((float) 50, (float) 50, (float) (Screen.width - 100), (float) (Screen.height - 100)));
+    GUI.Box(new Rect(25f, 25f, Screen.width - 50, Screen.height - 50), string.Empty);
+    GUILayout.BeginArea(new Rect(50f, 50f, Screen.width - 100, Screen.height - 100));
     GUILayout.BeginVertical(new GUILayoutOption[0]);
     GUILayout.Label("-----------------------------------", new GUILayoutOption[0]);
     GUILayout.Label("Example(example_get_js2) : GET js example without SMwww class.", new GUILayoutOption[0]);
@@ -105,14 +105,14 @@ public class example_get_js2 : MonoBehaviour
     if (GUILayout.Button("\ntest Get URL\n", new GUILayoutOption[0])) StartCoroutine(test_get());
     GUILayout.EndVertical();
     GUILayout.Label("(JS)SMAES Log --------------------------------", new GUILayoutOption[0]);
-    m_scrollPosition = GUILayout.BeginScrollView(m_scrollPosition, new UnityEngine.GUILayoutOption[] {GUILayout.Height((float) (Screen.height - 400))});
+    m_scrollPosition = GUILayout.BeginScrollView(m_scrollPosition, GUILayout.Height(Screen.height - 400));
     IEnumerator e = UnityRuntimeServices.GetEnumerator(g_stringArray);
     while (e.MoveNext())
     {
       object s = e.Current;
       UnityRuntimeServices.Update(e, s);
       GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-      GUILayout.Label(s.ToString(), new UnityEngine.GUILayoutOption[] {GUILayout.Width((float) (Screen.width - 150))});
+      GUILayout.Label(s.ToString(), GUILayout.Width(Screen.width - 150));
       GUILayout.EndHorizontal();
     }
     GUILayout.EndScrollView();

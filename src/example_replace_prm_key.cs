@@ -27,14 +27,13 @@ public class example_replace_prm_key : MonoBehaviour
 
     public virtual void Start()
     {
-        // AddComponent already returns SMKey, so the `as` cast never yields null by itself.
         m_smkey =
-            gameObject.AddComponent<SMKey>() as SMKey;
+            gameObject.AddComponent<SMKey>();
         // SMDebug messages come back through showDebugMsg by name; renaming that method would
         // silently drop them.
         SMDebug.registerReceiver(gameObject, "showDebugMsg");
         showDebugMsg("Start Secure HTTP without HTPS !");
-        showDebugMsg(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SMAES private key: ", SMAES.getKY()), string.Empty));
+        showDebugMsg(RuntimeServices.op_Addition("SMAES private key: ", SMAES.getKY()));
         m_text = SMAES.getKY();
     }
 
@@ -91,7 +90,7 @@ public class example_replace_prm_key : MonoBehaviour
         foreach (string line in g_stringArray)
         {
             GUILayout.BeginHorizontal();
-            GUILayout.Label(line.ToString(), GUILayout.Width(Screen.width - 150));
+            GUILayout.Label(line, GUILayout.Width(Screen.width - 150));
             GUILayout.EndHorizontal();
         }
 
