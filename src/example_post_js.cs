@@ -114,7 +114,7 @@ public class example_post_js : MonoBehaviour
     }
     GUILayout.EndScrollView();
     GUILayout.Label(" ", new UnityEngine.GUILayoutOption[0]);
-        if(GUILayout.Button("\ngoto Main\n"))UnityEngine.SceneManagement.SceneManager.LoadScene("smmain");
+    if (GUILayout.Button("\ngoto Main\n", new GUILayoutOption[0])) UnityEngine.SceneManagement.SceneManager.LoadScene("smmain");
     GUILayout.EndArea();
   }
 

@@ -27,8 +27,7 @@ public class example_replace_prm_key : MonoBehaviour
 
     public virtual void Start()
     {
-        m_smkey =
-            gameObject.AddComponent<SMKey>();
+        m_smkey = gameObject.AddComponent<SMKey>();
         // SMDebug messages come back through showDebugMsg by name; renaming that method would
         // silently drop them.
         SMDebug.registerReceiver(gameObject, "showDebugMsg");
@@ -54,15 +53,7 @@ public class example_replace_prm_key : MonoBehaviour
     public virtual void OnGUI()
     {
         GUI.Box(new Rect(25f, 25f, Screen.width - 50, Screen.height - 50), string.Empty);
-        GUILayout.BeginArea(new Rect(
-            50f
-            ,
-            50f
-            ,
-            Screen.width - 100
-            ,
-            Screen.height - 100
-        ));
+        GUILayout.BeginArea(new Rect(50f, 50f, Screen.width - 100, Screen.height - 100));
 
         GUILayout.BeginVertical();
         GUILayout.Label("-----------------------------------");
@@ -71,10 +62,8 @@ public class example_replace_prm_key : MonoBehaviour
 
         GUILayout.BeginHorizontal();
 
-
         GUILayout.Label("Current prm_key(read-only): ");
         m_text = GUILayout.TextField(m_text, 256);
-
 
         GUILayout.EndHorizontal();
 
